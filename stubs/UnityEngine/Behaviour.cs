@@ -1,0 +1,25 @@
+// A plain stand-in for the Unity engine's Behaviour: a component that can be enabled and disabled.
+namespace UnityEngine
+{
+	public class Behaviour : Component
+	{
+		private bool isEnabled = true;
+
+		public bool enabled
+		{
+			get { return isEnabled; }
+			set
+			{
+				if (isEnabled == value)
+				{
+					return;
+				}
+				isEnabled = value;
+				if (awoken && gameObject.activeInHierarchy)
+				{
+					Engine.Send(this, value ? "OnEnable" : "OnDisable", null);
+				}
+			}
+		}
+	}
+}

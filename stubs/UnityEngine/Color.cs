@@ -1,0 +1,27 @@
+// A plain stand-in for the Unity engine's Color.
+namespace UnityEngine
+{
+	public struct Color
+	{
+		public float r;
+
+		public float g;
+
+		public float b;
+
+		public float a;
+
+		public Color(float r, float g, float b, float a)
+		{
+			this.r = r;
+			this.g = g;
+			this.b = b;
+			this.a = a;
+		}
+
+		public static Color yellow
+		{
+			get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); }
+		}
+	}
+}

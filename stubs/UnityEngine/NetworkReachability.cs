@@ -1,0 +1,10 @@
+// A plain stand-in for the Unity engine's NetworkReachability.
+namespace UnityEngine
+{
+	public enum NetworkReachability
+	{
+		NotReachable,
+		ReachableViaCarrierDataNetwork,
+		ReachableViaLocalAreaNetwork
+	}
+}

@@ -1,0 +1,16 @@
+// A plain stand-in for the Unity engine's Vector2.
+namespace UnityEngine
+{
+	public struct Vector2
+	{
+		public float x;
+
+		public float y;
+
+		public Vector2(float x, float y)
+		{
+			this.x = x;
+			this.y = y;
+		}
+	}
+}
