@@ -1,5 +1,4 @@
 using System;
-using Polenter.Serialization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

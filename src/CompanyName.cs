@@ -1,0 +1,15 @@
+public enum CompanyName
+{
+	None,
+	cchl,
+	ccsk,
+	hs,
+	jfh,
+	lyt,
+	sns,
+	szlh,
+	yly,
+	zjld,
+	zyhl,
+	zytd
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DrawBounds : MonoBehaviour
+{
+	public Bounds bounds;
+
+	public Color gizmoColorBase;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FlyScript : MonoBehaviour
+{
+	public static bool wingTrails;
+}

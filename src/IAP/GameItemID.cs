@@ -1,0 +1,7 @@
+namespace IAP
+{
+	public enum GameItemID
+	{
+		rewind
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace ParkingGame.Cameras
+{
+	public class CarCamera : MonoBehaviour
+	{
+		public Camera camera;
+	}
+}

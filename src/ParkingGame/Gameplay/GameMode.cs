@@ -1,0 +1,9 @@
+namespace ParkingGame.Gameplay
+{
+	public enum GameMode
+	{
+		Kids,
+		Fun,
+		Baby
+	}
+}

@@ -1,0 +1,9 @@
+namespace ParkingGame.Gameplay
+{
+	public enum GameResult
+	{
+		Failed,
+		Successful,
+		Passed = Successful
+	}
+}

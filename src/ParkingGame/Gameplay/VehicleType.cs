@@ -1,0 +1,7 @@
+namespace ParkingGame.Gameplay
+{
+	public enum VehicleType
+	{
+		Car
+	}
+}

@@ -1,0 +1,7 @@
+namespace ParkingGame.Scoring
+{
+	public class ScoreData
+	{
+		public int StarCount;
+	}
+}

@@ -1,0 +1,5 @@
+public enum PrefNamesInt
+{
+	CrashCountSinceAd,
+	FirstModeSelectLogged
+}

@@ -1,0 +1,10 @@
+namespace Settings
+{
+	public enum GameplayType
+	{
+		SinglePlayer,
+		AysncMultiplayerCup,
+		AsyncMultiplayerTournament,
+		MultiplayerRoom
+	}
+}
