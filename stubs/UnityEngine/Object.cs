@@ -75,7 +75,7 @@ namespace UnityEngine
 
 		public override bool Equals(object other)
 		{
-			return other is Object && this == (Object)other;
+			return ReferenceEquals(this, other);
 		}
 
 		public override int GetHashCode()
