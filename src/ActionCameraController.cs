@@ -89,7 +89,7 @@ public class ActionCameraController : MonoBehaviour
 		// A rewind hands back the view and restores normal time.
 		if (obj == GameStateRecorder.RecorderState.Rewinding && this.cam.enabled)
 		{
-			this.DisactivateActionCam(true);
+			this.DisactivateActionCam(false);
 		}
 	}
 
