@@ -21,7 +21,12 @@ public static class Program
 		UnityCallSDK.ReturnStrings["902"] = "0";
 		PluginManager.RemoteParameters["VIDEO_AD_ITEM_COUNT_REWIND"] = "3";
 		PluginManager.RemoteParameters["ENABLE_DEFAULT_BACKGROUND_BEHAVIOUR"] = "true";
+		PluginManager.RemoteParameters["CUSTOM_BANNER_INTERVAL"] = "2";
+		InstalledAppsBase.Instance.NotInstalledIDs = new string[] { "another.game" };
 		SceneManager.LoadScene(Scenes.First);
+		Frames(1);
+		// The player closes the health notice.
+		Scenes.Get<InitManager>("InitManager").jiankangonggaog();
 		while (!UnitySceneManager.CurrentSceneEquals(UnitySceneManager.MenuSceneName))
 		{
 			Frames(1);
@@ -122,5 +127,7 @@ public static class Program
 		PluginManager.VideoOutcome = PluginManager.VideoResult.Failed;
 		CrashHandling.Instance.Crash();
 		Frames(2);
+		// The custom element's close button.
+		ShowInMode.Instance.HideElement();
 	}
 }
