@@ -85,7 +85,7 @@ public static class Scenes
 
 	private static void BuildMenu()
 	{
-		Windows("Settings", "Shop", "GameMode", "Levels", "UnlockLevel", "Loading");
+		Windows("Settings", "Shop", "GameMode", "Levels", "Loading");
 		About about = Make("About").AddComponent<About>();
 		about.yh = Label("yh", 300f);
 		about.ys = Label("ys", 500f);
@@ -124,6 +124,8 @@ public static class Scenes
 
 	private static void UnlockLevelButton()
 	{
+		// The unlock screen is a popup over the window it unlocks from.
+		Make("UnlockLevel", null, false).AddComponent<MenuWindow>().isPopup = true;
 		UnlockLevel unlockLevel = Make("UnlockLevelButton").AddComponent<UnlockLevel>();
 		unlockLevel.menuName = "UnlockLevel";
 		unlockLevel.LevelID = 2;
@@ -169,7 +171,7 @@ public static class Scenes
 		AddCurrencyRewardAtEndOfGame reward = Make("Reward").AddComponent<AddCurrencyRewardAtEndOfGame>();
 		reward.notEarnedGoldYetObject = Make("NotEarnedGoldYet", null, false);
 		reward.doubleRewardButton = doubleReward;
-		Windows("EndGameMenu", "PauseMenu", "Shop", "GameMode", "Levels", "UnlockLevel", "Loading");
+		Windows("EndGameMenu", "PauseMenu", "Shop", "GameMode", "Levels", "Loading");
 		Make("ShowInMode").AddComponent<ShowInMode>().element = Make("CustomBanner", null, false);
 		Make("DragObserver").AddComponent<DragObserver>();
 		UnlockLevelButton();

@@ -120,6 +120,7 @@ namespace ParkingGame.Gameplay
 			Score.StarCount = starCount;
 			GameResult = result;
 			GameState = GameState.EndGameScreen;
+			IsGameStarted = false;
 			if (result == GameResult.Successful)
 			{
 				LevelSettings levelSettings = GameSettings.Instance.levelSettings;
