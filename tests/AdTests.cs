@@ -131,6 +131,11 @@ public class AdTests
 		Assert.Equal("END_SCREEN", PluginManager.BannerVariant);
 		Assert.Equal(rated + 1, PluginManager.RateThisAppShown);
 		Assert.Single(PluginManager.ShownAds);
+		// The end screen is out of play: ads stay unblocked and the banner stays.
+		PluginManager.RemoteParameters["ENABLE_DEFAULT_BACKGROUND_BEHAVIOUR"] = "true";
+		PluginManager.ReturnFromBackground();
+		Assert.False(PluginManager.AdsBlocked);
+		Assert.True(PluginManager.BannerShown);
 	}
 
 	[Fact]
