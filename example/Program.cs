@@ -48,21 +48,6 @@ public static class Program
 		}
 	}
 
-	private static void Click(string name)
-	{
-		Scenes.Named[name].SendMessage("OnMouseUpAsButton");
-	}
-
-	private static void Open(string name)
-	{
-		MenuManager.Instance.OpenMenu(Scenes.Get<MenuWindow>(name));
-	}
-
-	private static void Close(string name)
-	{
-		MenuManager.Instance.CloseMenu(Scenes.Get<MenuWindow>(name));
-	}
-
 	private static void PlayMenu()
 	{
 		Frames(40);
@@ -70,29 +55,29 @@ public static class Program
 		about.OpenBool();
 		Frames(1);
 		about.HideBool();
-		Click("jiesuo");
-		Click("jiesuo1");
-		Click("AddCoins");
-		Click("AddRewind");
+		Scenes.Click("jiesuo");
+		Scenes.Click("jiesuo1");
+		Scenes.Click("AddCoins");
+		Scenes.Click("AddRewind");
 		Scenes.Named["Player"].SendMessage("PlaySpriteAnim", "run");
 		Scenes.Named["Player"].SendMessage("ShowEffect");
 		FlyScript.wingTrails = true;
 		jishiqi.Instance.ShowDialog1("ok");
 		jishiqi1.Instance.panding = true;
 		Frames(12);
-		Open("Settings");
-		Close("Settings");
-		Open("Shop");
+		Scenes.Open("Settings");
+		Scenes.Close("Settings");
+		Scenes.Open("Shop");
 		StoreManager.Instance.BuyItem(IAPItemID.iap_no_ads);
-		Close("Shop");
-		Open("GameMode");
+		Scenes.Close("Shop");
+		Scenes.Open("GameMode");
 		GameSettings.Instance.levelSettings.GameMode = GameMode.Fun;
-		Close("GameMode");
-		Open("Levels");
-		Open("UnlockLevel");
+		Scenes.Close("GameMode");
+		Scenes.Open("Levels");
+		Scenes.Open("UnlockLevel");
 		UnlockLevel.Instance.Unlock();
-		Close("UnlockLevel");
-		Close("Levels");
+		Scenes.Close("UnlockLevel");
+		Scenes.Close("Levels");
 		SocialAgent.ShowSharePanel();
 		SocialAgent.ShowRateThisApp();
 		AdManager.ShowMoreGames();
@@ -118,10 +103,10 @@ public static class Program
 		GameStateRecorder.Instance.Rewind();
 		GameStateRecorder.Instance.StopRewind();
 		Scenes.Named["Trials_ActionCamOutTrigger"].SendMessage("OnTriggerEnter", car.GetComponent<Collider>());
-		Open("PauseMenu");
-		Close("PauseMenu");
+		Scenes.Open("PauseMenu");
+		Scenes.Close("PauseMenu");
 		GameManager.Instance.FinishGame(GameResult.Successful, 3);
-		Click("DoubleReward");
+		Scenes.Click("DoubleReward");
 		GameManager.Instance.RestartGame();
 		GameManager.Instance.StartGame();
 		PluginManager.VideoOutcome = PluginManager.VideoResult.Failed;

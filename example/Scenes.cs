@@ -54,6 +54,27 @@ public static class Scenes
 		return Named[name].GetComponent<T>();
 	}
 
+	/// <summary>
+	/// A player's click on the named object.
+	/// </summary>
+	public static void Click(string name)
+	{
+		Named[name].SendMessage("OnMouseUpAsButton");
+	}
+
+	/// <summary>
+	/// What a scene's button that opens or closes the named window calls.
+	/// </summary>
+	public static void Open(string name)
+	{
+		MenuManager.Instance.OpenMenu(Get<MenuWindow>(name));
+	}
+
+	public static void Close(string name)
+	{
+		MenuManager.Instance.CloseMenu(Get<MenuWindow>(name));
+	}
+
 	private static Text Label(string name, float height)
 	{
 		GameObject gameObject = Make(name);

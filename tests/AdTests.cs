@@ -30,12 +30,12 @@ public class AdTests
 		Assert.Equal(new[] { "GAME_START" }, PluginManager.ShownAds);
 		Assert.Contains("GAME_START", PluginManager.CachedVariants);
 		Assert.True(PluginManager.BannerShown);
-		Play.Open("Shop");
+		Scenes.Open("Shop");
 		Assert.False(PluginManager.BannerShown);
-		Play.Open("GameMode");
-		Play.Close("GameMode");
+		Scenes.Open("GameMode");
+		Scenes.Close("GameMode");
 		Assert.False(PluginManager.BannerShown);
-		Play.Close("Shop");
+		Scenes.Close("Shop");
 		Assert.True(PluginManager.BannerShown);
 		Play.Fresh("Game");
 		UnitySceneManager.LoadScene("menu");
@@ -50,17 +50,17 @@ public class AdTests
 		Assert.False(PluginManager.AdsBlocked);
 		Play.Frames(1);
 		Assert.True(PluginManager.AdsBlocked);
-		Play.Open("PauseMenu");
+		Scenes.Open("PauseMenu");
 		Assert.False(PluginManager.AdsBlocked);
 		Assert.Equal(new[] { "ON_PAUSE" }, PluginManager.ShownAds);
-		Play.Close("PauseMenu");
+		Scenes.Close("PauseMenu");
 		Assert.True(PluginManager.AdsBlocked);
-		Play.Open("Shop");
-		Play.Open("PauseMenu");
+		Scenes.Open("Shop");
+		Scenes.Open("PauseMenu");
 		Assert.True(PluginManager.AdsBlocked);
 		Assert.Single(PluginManager.ShownAds);
 		PluginManager.BannerShown = true;
-		Play.Open("Loading");
+		Scenes.Open("Loading");
 		Assert.False(PluginManager.BannerShown);
 	}
 

@@ -148,11 +148,11 @@ public class MenuTests
 			Assert.True(locked.activeSelf);
 			Assert.False(open.activeSelf);
 			PluginManager.VideoOutcome = PluginManager.VideoResult.Cancelled;
-			Play.Click(unlock[0]);
+			Scenes.Click(unlock[0]);
 			Assert.True(locked.activeSelf);
 			Assert.Equal(0, PlayerPrefs.GetInt(unlock[1]));
 			PluginManager.VideoOutcome = PluginManager.VideoResult.Watched;
-			Play.Click(unlock[0]);
+			Scenes.Click(unlock[0]);
 			Assert.False(locked.activeSelf);
 			Assert.True(open.activeSelf);
 			Assert.Equal(1, PlayerPrefs.GetInt(unlock[1]));

@@ -89,21 +89,4 @@ public static class Play
 			Engine.RunFrame(seconds);
 		}
 	}
-
-	public static void Click(string name)
-	{
-		Scenes.Named[name].SendMessage("OnMouseUpAsButton");
-	}
-
-	public static MenuWindow Open(string name)
-	{
-		MenuWindow window = Scenes.Get<MenuWindow>(name);
-		MenuManager.Instance.OpenMenu(window);
-		return window;
-	}
-
-	public static void Close(string name)
-	{
-		MenuManager.Instance.CloseMenu(Scenes.Get<MenuWindow>(name));
-	}
 }

@@ -52,9 +52,9 @@ public class StatsTests
 		WaypointManager.Instance.PassWaypoint();
 		WaypointManager.Instance.PassWaypoint();
 		game.FinishGame(GameResult.Failed, 0);
-		Play.Open("EndGameMenu");
+		Scenes.Open("EndGameMenu");
 		game.RestartGame();
-		Play.Close("EndGameMenu");
+		Scenes.Close("EndGameMenu");
 		game.FinishGame(GameResult.Successful, 3);
 		game.RestartGame();
 		game.FinishGame(GameResult.Successful, 3);
@@ -93,26 +93,26 @@ public class StatsTests
 	public void WindowsLogWhereTheyOpenAndWhatTheyOpenOver()
 	{
 		Play.Fresh("menu");
-		Play.Open("Settings");
-		Play.Close("Settings");
-		Play.Open("Shop");
-		Play.Close("Shop");
-		Play.Open("Levels");
-		Play.Open("UnlockLevel");
-		Play.Close("UnlockLevel");
+		Scenes.Open("Settings");
+		Scenes.Close("Settings");
+		Scenes.Open("Shop");
+		Scenes.Close("Shop");
+		Scenes.Open("Levels");
+		Scenes.Open("UnlockLevel");
+		Scenes.Close("UnlockLevel");
 		UnlockLevel.Instance.Unlock();
 		Assert.Equal(new[] { "MAIN_MENU_OPTIONS", "MAIN_MENU_STORE", "UNLOCK_FOR_FREE_LEVEL_2", "VIDEO_AD_UNLOCK" }, Play.Events);
 		Play.Fresh("Game");
 		Play.Frames(1);
-		Play.Open("Shop");
-		Play.Close("Shop");
-		Play.Open("GameMode");
-		Play.Close("GameMode");
-		Play.Open("EndGameMenu");
-		Play.Open("Shop");
-		Play.Close("Shop");
-		Play.Open("UnlockLevel");
-		Play.Close("UnlockLevel");
+		Scenes.Open("Shop");
+		Scenes.Close("Shop");
+		Scenes.Open("GameMode");
+		Scenes.Close("GameMode");
+		Scenes.Open("EndGameMenu");
+		Scenes.Open("Shop");
+		Scenes.Close("Shop");
+		Scenes.Open("UnlockLevel");
+		Scenes.Close("UnlockLevel");
 		UnlockLevel.Instance.Unlock();
 		Assert.Equal(new[] { "RESTART_GAME_MODE_OPENED" + Kids1, "END_SCREEN_STORE_LEVEL_1", "END_SCREEN_NEXT_LEVEL_2", "VIDEO_AD_SKIP_LEVEL" + Kids1 }, Log());
 	}
@@ -123,10 +123,10 @@ public class StatsTests
 		Play.Fresh("menu");
 		LevelSettings settings = GameSettings.Instance.levelSettings;
 		settings.GameMode = GameMode.Fun;
-		Play.Open("GameMode");
+		Scenes.Open("GameMode");
 		settings.GameMode = GameMode.Kids;
 		settings.GameMode = GameMode.Fun;
-		Play.Open("Levels");
+		Scenes.Open("Levels");
 		settings.GameMode = GameMode.Kids;
 		Assert.Equal(new[] { "PLAY_BUTTON_KIDS", "PLAY_BUTTON_FIRST_LAUNCH_KIDS", "PLAY_BUTTON_FUN" }, Play.Events);
 	}
@@ -141,7 +141,7 @@ public class StatsTests
 		Play.Frames(1);
 		PluginManager.VideoOutcome = PluginManager.VideoResult.Cancelled;
 		Scenes.Named["DoubleReward"].SetActive(true);
-		Play.Click("DoubleReward");
+		Scenes.Click("DoubleReward");
 		PluginManager.VideoOutcome = PluginManager.VideoResult.Failed;
 		VideoAdRequest.Request(VideoAdRequest.VideoAdVariant.CURRENCY_REWARD_DOUBLE, () => { });
 		PluginManager.VideoOutcome = PluginManager.VideoResult.Watched;
@@ -157,14 +157,14 @@ public class StatsTests
 	{
 		Play.Fresh("menu");
 		Billing.AnswersPaid = true;
-		Play.Open("Shop");
+		Scenes.Open("Shop");
 		StoreManager.Instance.BuyItem(IAPItemID.iap_level_Fun);
 		AdManager.ShowMoreGames();
-		Play.Close("Shop");
+		Scenes.Close("Shop");
 		Scenes.Get<MenuWindow>("Levels").isPopup = true;
-		Play.Open("Levels");
+		Scenes.Open("Levels");
 		StoreManager.Instance.BuyItem(IAPItemID.iap_deluxe);
-		Play.Close("Levels");
+		Scenes.Close("Levels");
 		Billing.AnswersPaid = false;
 		StoreManager.Instance.BuyItem(IAPItemID.iap_no_ads);
 		AdManager.ShowMoreGames();
@@ -174,7 +174,7 @@ public class StatsTests
 		Play.Fresh("Game");
 		Play.Frames(1);
 		SocialAgent.ShowSharePanel();
-		Play.Open("EndGameMenu");
+		Scenes.Open("EndGameMenu");
 		StoreManager.Instance.BuyItem(IAPItemID.iap_more_time);
 		AdManager.ShowMoreGames();
 		SocialAgent.ShowSharePanel();

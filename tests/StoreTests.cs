@@ -34,11 +34,11 @@ public class StoreTests
 	public void AddCoinsClickAddsItsCountToABalanceThatOutlivesASceneLoad()
 	{
 		Play.Fresh("menu");
-		Play.Click("AddCoins");
-		Play.Click("AddCoins");
+		Scenes.Click("AddCoins");
+		Scenes.Click("AddCoins");
 		Assert.Equal(100, StoreManager.Instance.CurrencyCount);
 		Scenes.Get<AddCurrencyCommand>("AddCoins").currencyCount = -30;
-		Play.Click("AddCoins");
+		Scenes.Click("AddCoins");
 		UnitySceneManager.LoadScene("menu");
 		Assert.Equal(70, StoreManager.Instance.CurrencyCount);
 	}
@@ -54,8 +54,8 @@ public class StoreTests
 				PluginManager.RemoteParameters["VIDEO_AD_ITEM_COUNT_REWIND"] = count;
 			}
 			UnitySceneManager.LoadScene("menu");
-			Play.Click("AddRewind");
-			Play.Click("AddRewind");
+			Scenes.Click("AddRewind");
+			Scenes.Click("AddRewind");
 			Assert.Equal(count == "3" ? 6 : 2, PlayerPrefs.GetInt("rewind", 0));
 		}
 	}
@@ -113,13 +113,13 @@ public class StoreTests
 	public void DoubleRewardPaysAgainOnlyOnceTheVideoIsWatched()
 	{
 		Win(0, 2);
-		Play.Click("DoubleReward");
+		Scenes.Click("DoubleReward");
 		Assert.Equal(100, StoreManager.Instance.CurrencyCount);
 		Assert.Equal(new[] { "50 False", "100 False" }, said);
 		Assert.False(Shown("DoubleReward"));
 		Win(0, 2);
 		PluginManager.VideoOutcome = PluginManager.VideoResult.Cancelled;
-		Play.Click("DoubleReward");
+		Scenes.Click("DoubleReward");
 		Assert.Equal(50, StoreManager.Instance.CurrencyCount);
 		Assert.Single(said);
 	}
