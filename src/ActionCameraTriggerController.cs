@@ -173,7 +173,7 @@ public class ActionCameraTriggerController : LevelElement
 		{
 			this.disassembledVectors = new float[this.camerasAmount][];
 		}
-		if (this.camPositions == null || this.camPositions.Length == 0)
+		if (this.camPositions == null || this.camPositions.Length != this.camerasAmount)
 		{
 			this.camPositions = new Vector3[this.camerasAmount];
 		}

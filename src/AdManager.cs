@@ -4,6 +4,7 @@ using Settings;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class AdManager
@@ -104,7 +105,7 @@ public class AdManager
 		string value = PluginAgents.RemotePrefsAgent.GetString(PrefNames.LastRateMeDate.ToString());
 		if (string.IsNullOrEmpty(value))
 		{
-			PluginAgents.RemotePrefsAgent.SetString(PrefNames.LastRateMeDate.ToString(), DateTime.Now.ToString());
+			PluginAgents.RemotePrefsAgent.SetString(PrefNames.LastRateMeDate.ToString(), DateTime.Now.ToString(CultureInfo.InvariantCulture));
 		}
 		// This runs before ShowAdsCheck, so a purchase that blocks ads stops all of the ad wiring
 		// below from being set up.
@@ -294,7 +295,7 @@ public class AdManager
 			string value = PluginAgents.RemotePrefsAgent.GetString(PrefNames.LastRateMeDate.ToString());
 			if (!string.IsNullOrEmpty(value))
 			{
-				DateTime d = Convert.ToDateTime(value);
+				DateTime d = Convert.ToDateTime(value, CultureInfo.InvariantCulture);
 				// Example: 36 hours since the last prompt is 1.5 days, which passes the default
 				// interval of 1.
 				double totalHours = (DateTime.Now - d).TotalHours;
@@ -302,7 +303,7 @@ public class AdManager
 				float remoteParameterFloat = PluginManagerUtil.GetRemoteParameterFloat(RemoteParamName.RATE_THIS_APP_FROM_BACKGROUND_INTERVAL, 1f);
 				if (num >= remoteParameterFloat)
 				{
-					PluginAgents.RemotePrefsAgent.SetString(PrefNames.LastRateMeDate.ToString(), DateTime.Now.ToString());
+					PluginAgents.RemotePrefsAgent.SetString(PrefNames.LastRateMeDate.ToString(), DateTime.Now.ToString(CultureInfo.InvariantCulture));
 					return true;
 				}
 			}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Typed readers over PluginManager remote parameters. A missing or empty value falls back to a
@@ -111,9 +112,9 @@ public static class PluginManagerUtil
         string remoteParameter = GetRemoteParameter(remoteParameterName);
 
         float intValue;
-        // float.TryParse uses the current culture, so a decimal separator that does not match it
-        // fails the parse and returns defaultValue.
-        if (!string.IsNullOrEmpty(remoteParameter) && float.TryParse(remoteParameter, out intValue))
+        // Remote values use a point as the decimal separator, whatever the device's culture; a
+        // non-numeric value returns defaultValue.
+        if (!string.IsNullOrEmpty(remoteParameter) && float.TryParse(remoteParameter, NumberStyles.Float, CultureInfo.InvariantCulture, out intValue))
         {
             return intValue;
         }

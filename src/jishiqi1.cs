@@ -35,11 +35,11 @@ public class jishiqi1 : MonoBehaviour {
 
 
         Debug.Log(panding);
-        // While panding is true, FloatTime1 counts seconds since app start, not since panding was
-        // set.
+        // While panding is true, FloatTime1 counts real seconds since panding was set; yincang
+        // resets it to 0.
         if (panding)
         {
-            FloatTime1 = Time.realtimeSinceStartup;
+            FloatTime1 += Time.unscaledDeltaTime;
             daojishi();
         }
         Debug.Log(FloatTime1);

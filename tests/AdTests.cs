@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using IAP;
 using ParkingGame.Gameplay;
 using Settings;
@@ -111,8 +112,19 @@ public class AdTests
 		Game.StartGame();
 		int rated = PluginManager.RateThisAppShown;
 		PluginManager.RemoteParameters["ENABLE_DEFAULT_BACKGROUND_BEHAVIOUR"] = "true";
-		PlayerPrefs.SetString("LastRateMeDate", DateTime.Now.AddHours(-25).ToString());
-		PluginManager.ReturnFromBackground();
+		// The remote interval and the stored date read alike in a culture with a decimal comma.
+		PluginManager.RemoteParameters["RATE_THIS_APP_FROM_BACKGROUND_INTERVAL"] = "0.5";
+		PlayerPrefs.SetString("LastRateMeDate", DateTime.Now.AddHours(-13).ToString(CultureInfo.InvariantCulture));
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			PluginManager.ReturnFromBackground();
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 		Assert.Equal(rated + 1, PluginManager.RateThisAppShown);
 		Assert.Empty(PluginManager.ShownAds);
 		PluginManager.ReturnFromBackground();
@@ -120,7 +132,7 @@ public class AdTests
 		Assert.Equal(new[] { "FROM_BACKGROUND" }, PluginManager.ShownAds);
 		Assert.True(PluginManager.AdsBlocked);
 		PluginManager.RemoteParameters.Clear();
-		PlayerPrefs.SetString("LastRateMeDate", DateTime.Now.AddDays(-2).ToString());
+		PlayerPrefs.SetString("LastRateMeDate", DateTime.Now.AddDays(-2).ToString(CultureInfo.InvariantCulture));
 		Game.FinishGame(GameResult.Successful, 3);
 		PluginManager.BannerShown = false;
 		Scenes.Named["DragObserver"].SendMessage("OnMouseDown");

@@ -136,6 +136,10 @@ public class GameSceneTests
 		Assert.Equal(0, outTrigger.childCount);
 		outTrigger.GetComponent<ActionCameraTriggerController>().LoadParameters(saved);
 		AssertMarkers(outTrigger);
+		saved["vectorFloats"] = new[] { new[] { 0f, 5f, -3f }, new[] { 10f, 5f, -3f }, new[] { 20f, 5f, -3f }, new[] { 30f, 5f, -3f } };
+		saved["cameraAmount"] = 4;
+		inTrigger.GetComponent<ActionCameraTriggerController>().LoadParameters(saved);
+		Assert.Equal(new Vector3(30f, 5f, -3f), inTrigger.GetChild(3).position);
 	}
 
 	[Fact]

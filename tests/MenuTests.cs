@@ -199,13 +199,13 @@ public class MenuTests
 	public void Jishiqi1CountsDownTwoSecondsWhilePanding()
 	{
 		Play.Fresh("menu");
-		Play.Frames(1, 0.5f);
+		Play.Frames(1, 2.5f);
 		jishiqi1 timer = Scenes.Get<jishiqi1>("jishiqi1");
 		timer.panding = true;
 		Play.Frames(1, 0.25f);
 		Assert.True(timer.dialogPanel1.activeSelf);
 		Assert.Equal("请稍后", timer.dialogText1.text);
-		Play.Frames(1, 0.25f);
+		Play.Frames(1, 1f);
 		Assert.Equal("2", timer.dialogText1.text);
 		Play.Frames(1, 1f);
 		Assert.False(timer.dialogPanel1.activeSelf);

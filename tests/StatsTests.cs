@@ -90,6 +90,20 @@ public class StatsTests
 	}
 
 	[Fact]
+	public void LoadingAnotherLevelInTheSceneLogsTheLeftLevelOnlyIfUnfinished()
+	{
+		Play.Fresh("Game");
+		Play.Frames(1);
+		LevelSettings settings = GameSettings.Instance.levelSettings;
+		settings.LevelName = "level2";
+		GameManager.Instance.LoadLevel();
+		GameManager.Instance.FinishGame(GameResult.Successful, 3);
+		settings.LevelName = "level1";
+		GameManager.Instance.LoadLevel();
+		Assert.Equal(new[] { "TRIES_SKIPPED_LEVEL_1 triesCount=1", "FAILED_IN_FIRST_QUARTER_LEVEL_1", "FINISHED" + Kids1, "TRIES_FINISHED_LEVEL_2 triesCount=0", "REWINDS_USED_LEVEL_2 rewindCount=0" }, Log());
+	}
+
+	[Fact]
 	public void WindowsLogWhereTheyOpenAndWhatTheyOpenOver()
 	{
 		Play.Fresh("menu");

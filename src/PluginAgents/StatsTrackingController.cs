@@ -127,7 +127,7 @@ namespace PluginAgents
                     });
 
                     //"LvlXX" event fail progress in level
-                    LogLevelFailProgress();
+                    LogLevelFailProgress(GameManager.Instance.LevelIndex);
                 }
                 // It is cleared whether or not the level was finished, so a later load never sees
                 // stale counters.
@@ -432,29 +432,31 @@ namespace PluginAgents
                 UnityCallSDK.Instance.SendAnAd(ADsID.GameXF);
 
                 // The same level name in the same mode means a restart, so the counters carry
-                // over. A different level means the previous one was left unfinished.
+                // over. A different level means the previous one, unless finished, was left
+                // unfinished; it is logged under its own index.
                 if (GameSettings.Instance.levelSettings.LevelName == currentLevelData.levelName &&
                     GameSettings.Instance.levelSettings.GameMode == currentLevelData.gameMode)
                 {
                     // it was restart of same lvl
                     return;
                 }
-                else
+                else if (!currentLevelData.wasFinished)
                 {
                     // game was interrupted, open other lvl
-                    LogEvent(ActivityEvent.TRIES_SKIPPED_LEVEL + "_" + (GameManager.Instance.LevelIndex + 1), new Dictionary<string, string>
+                    LogEvent(ActivityEvent.TRIES_SKIPPED_LEVEL + "_" + (currentLevelData.levelIndex + 1), new Dictionary<string, string>
                     {
                         { "triesCount", (currentLevelData.restartCounter + 1).ToString() }
                     });
 
                     //"LvlXX" event fail progress in level
-                    LogLevelFailProgress();
+                    LogLevelFailProgress(currentLevelData.levelIndex);
                 }
             }
 
             currentLevelData = new CurrentLevelData();
             currentLevelData.levelName = GameSettings.Instance.levelSettings.LevelName;
             currentLevelData.gameMode = GameSettings.Instance.levelSettings.GameMode;
+            currentLevelData.levelIndex = GameManager.Instance.LevelIndex;
             // A level that already has stars starts out as finished, so its tries and rewinds are
             // never logged again and leaving it does not count as a skip.
             currentLevelData.wasFinished = GameManager.Instance.CurrentScoreData.StarCount > 0 ? true : false;
@@ -486,7 +488,7 @@ namespace PluginAgents
             {
                 LogEvent(ActivityEvent.CRASHED, levelData);
                 // level fail event
-                LogLevelFailProgress();
+                LogLevelFailProgress(GameManager.Instance.LevelIndex);
             }
             else
             {
@@ -513,7 +515,7 @@ namespace PluginAgents
             }
         }
 
-        void LogLevelFailProgress()
+        void LogLevelFailProgress(int levelIndex)
         {
             if (WaypointManager.Instance != null && WaypointManager.Instance.Count > 0)
             {
@@ -543,7 +545,7 @@ namespace PluginAgents
                     activityEvent = ActivityEvent.FAILED_IN_FOURTH_QUARTER_LEVEL;
                 }
 
-                LogEvent(activityEvent + "_" + (GameManager.Instance.LevelIndex + 1));
+                LogEvent(activityEvent + "_" + (levelIndex + 1));
             }
         }
 
@@ -617,6 +619,7 @@ namespace PluginAgents
             /// set.
             /// </summary>
             public GameMode gameMode = (GameMode)(-1);
+            public int levelIndex;
             public bool wasFinished;
             public int restartCounter;
             public int rewindCounter;

@@ -16,6 +16,8 @@ namespace UnityEngine
 
 		public static float deltaTime { get; private set; }
 
+		public static float unscaledDeltaTime { get; private set; }
+
 		public static float realtimeSinceStartup
 		{
 			get { return (float)unscaledTime; }
@@ -24,6 +26,7 @@ namespace UnityEngine
 		internal static void Advance(float seconds)
 		{
 			deltaTime = seconds * timeScale;
+			unscaledDeltaTime = seconds;
 			scaledTime += deltaTime;
 			unscaledTime += seconds;
 		}
@@ -33,6 +36,7 @@ namespace UnityEngine
 			scaledTime = 0;
 			unscaledTime = 0;
 			deltaTime = 0f;
+			unscaledDeltaTime = 0f;
 			timeScale = 1f;
 		}
 	}
