@@ -170,7 +170,7 @@ public class AdManager
 	/// Leaving the game for the menu shows the BACK_TO_MAINMENU ad; any other arrival at the menu
 	/// shows GAME_START, so at most one of the two fires per load.
 	/// </summary>
-	private void HandleLoadSceneFinished(string obj)
+	private void HandleLoadSceneFinished(string sceneName)
 	{
 		if (UnitySceneManager.CurrentSceneEquals(UnitySceneManager.MenuSceneName) && UnitySceneManager.PreviousSceneEquals(UnitySceneManager.GameSceneName))
 		{
@@ -182,7 +182,7 @@ public class AdManager
 			ShowCachedFullScreenAdWithVariant(AdManager.FullScreenVariant.GAME_START.ToString());
 			ShowBublesAd();
 		}
-		if (obj == UnitySceneManager.MenuSceneName)
+		if (sceneName == UnitySceneManager.MenuSceneName)
 		{
 			ShowAidemPrompt();
 			ShowProperBannerIfPossible();
@@ -298,10 +298,9 @@ public class AdManager
 				DateTime d = Convert.ToDateTime(value, CultureInfo.InvariantCulture);
 				// Example: 36 hours since the last prompt is 1.5 days, which passes the default
 				// interval of 1.
-				double totalHours = (DateTime.Now - d).TotalHours;
-				double num = totalHours / 24.0;
-				float remoteParameterFloat = PluginManagerUtil.GetRemoteParameterFloat(RemoteParamName.RATE_THIS_APP_FROM_BACKGROUND_INTERVAL, 1f);
-				if (num >= remoteParameterFloat)
+				double days = (DateTime.Now - d).TotalHours / 24.0;
+				float intervalDays = PluginManagerUtil.GetRemoteParameterFloat(RemoteParamName.RATE_THIS_APP_FROM_BACKGROUND_INTERVAL, 1f);
+				if (days >= intervalDays)
 				{
 					PluginAgents.RemotePrefsAgent.SetString(PrefNames.LastRateMeDate.ToString(), DateTime.Now.ToString(CultureInfo.InvariantCulture));
 					return true;
@@ -320,10 +319,9 @@ public class AdManager
 
 	private static bool IsAdBlockingInappPurchased()
 	{
-		IAPItemID[] array = AdManagerData.adLockingIAP;
-		foreach (IAPItemID iAPItemID in array)
+		foreach (IAPItemID itemID in AdManagerData.adLockingIAP)
 		{
-			if (StoreManager.Instance.ItemRealPurchuaseCheck(iAPItemID.ToString(), false))
+			if (StoreManager.Instance.ItemRealPurchuaseCheck(itemID.ToString(), false))
 			{
 				return true;
 			}
@@ -331,7 +329,7 @@ public class AdManager
 		return false;
 	}
 
-	private void HandleStoreManagerInstanceInAppPurchuaseSuccess(string obj)
+	private void HandleStoreManagerInstanceInAppPurchuaseSuccess(string iapName)
 	{
 		TryBlockAdsAfterInappPurchase();
 		PluginManager.HideBanner();
@@ -384,9 +382,7 @@ public class AdManager
 
 	public static bool IsMoreGamesAvailable()
 	{
-		bool result = false;
-		result = PluginManager.IsFunctionalityEnableInReview(PMFunctionality.more_games);
-		return result;
+		return PluginManager.IsFunctionalityEnableInReview(PMFunctionality.more_games);
 	}
 
 	public static void ShowFullScreen()
@@ -525,22 +521,22 @@ public class AdManager
 			// The count of failed single-player levels persists across sessions; a DEFAULT ad
 			// shows once it reaches the remote END_GAME_AD_INTERVAL, which falls back to 3 when
 			// unparsable, and the count then resets.
-			int num = PluginAgents.RemotePrefsAgent.GetInt(PrefNamesInt.CrashCountSinceAd.ToString());
-			num++;
-			PluginAgents.RemotePrefsAgent.SetInt(PrefNamesInt.CrashCountSinceAd.ToString(), num);
+			int crashCount = PluginAgents.RemotePrefsAgent.GetInt(PrefNamesInt.CrashCountSinceAd.ToString());
+			crashCount++;
+			PluginAgents.RemotePrefsAgent.SetInt(PrefNamesInt.CrashCountSinceAd.ToString(), crashCount);
 			string remoteParameter = PluginManagerUtil.GetRemoteParameter(RemoteParamName.END_GAME_AD_INTERVAL);
-			int result;
-			if (!int.TryParse(remoteParameter, out result))
+			int adInterval;
+			if (!int.TryParse(remoteParameter, out adInterval))
 			{
-				result = 3;
+				adInterval = 3;
 			}
-			if (num >= result)
+			if (crashCount >= adInterval)
 			{
                 ShowCachedFullScreenAdWithVariant(AdManager.FullScreenVariant.DEFAULT.ToString());
                 PluginAgents.RemotePrefsAgent.SetInt(PrefNamesInt.CrashCountSinceAd.ToString(), 0);
 			}
 		}
-		if (!(ShowInMode.Instance != null))
+		if (ShowInMode.Instance == null)
 		{
 			ShowProperBannerIfPossible();
 		}
@@ -558,26 +554,24 @@ public class AdManager
 			// finished game then counts one play per game mode.
 			if (InstalledAppsBase.Instance.NotInstalledIDs != null && InstalledAppsBase.Instance.NotInstalledIDs.Length > 0)
 			{
-				string text = "PLAYS_INTERVAL_PER_MODE_" + GameSettings.Instance.levelSettings.GameMode;
-				int num = PluginAgents.RemotePrefsAgent.GetInt(text);
-				num++;
-				PluginAgents.RemotePrefsAgent.SetInt(text, num);
-				string key = "CUSTOM_BANNER_INTERVAL";
-				string remoteParameter = PluginManagerUtil.GetRemoteParameter(key);
-				int result;
-				if (!string.IsNullOrEmpty(remoteParameter) && int.TryParse(remoteParameter, out result))
+				string playsKey = "PLAYS_INTERVAL_PER_MODE_" + GameSettings.Instance.levelSettings.GameMode;
+				int playCount = PluginAgents.RemotePrefsAgent.GetInt(playsKey);
+				playCount++;
+				PluginAgents.RemotePrefsAgent.SetInt(playsKey, playCount);
+				string remoteParameter = PluginManagerUtil.GetRemoteParameter("CUSTOM_BANNER_INTERVAL");
+				int bannerInterval;
+				if (!string.IsNullOrEmpty(remoteParameter) && int.TryParse(remoteParameter, out bannerInterval))
 				{
-					int num2 = result;
 					// Once the per-mode play count reaches CUSTOM_BANNER_INTERVAL, the count
 					// resets and the custom element shows instead of the banner. If the parameter
 					// is missing or invalid, the normal banner is used.
-					if (num2 <= num)
+					if (bannerInterval <= playCount)
 					{
-						PluginAgents.RemotePrefsAgent.SetInt(text, 0);
+						PluginAgents.RemotePrefsAgent.SetInt(playsKey, 0);
 						ShowInMode.Instance.ShowElement();
 						return;
 					}
-					Debug.Log(num2 + ":" + num);
+					Debug.Log(bannerInterval + ":" + playCount);
 				}
 			}
 			ShowProperBannerIfPossible();
