@@ -321,7 +321,7 @@ namespace PluginAgents
             return eventContext;
         }
 
-        void HandleLevelUnlocked(GameMode arg1, GameDifficulty arg2, VehicleType arg3, int arg4)
+        void HandleLevelUnlocked(GameMode gameMode, GameDifficulty gameDifficulty, VehicleType vehicleType, int levelIndex)
         {
             MenuWindow currentMenu = MenuManager.Instance.CurrentMenu;
             if (currentMenu != null)
@@ -347,9 +347,9 @@ namespace PluginAgents
             }
         }
 
-        void HandleMenuOpened(MenuWindow menuName)
+        void HandleMenuOpened(MenuWindow menuWindow)
         {
-            if (menuName.name == gameModeMenuName && UnitySceneManager.CurrentSceneEquals(UnitySceneManager.GameSceneName))
+            if (menuWindow.name == gameModeMenuName && UnitySceneManager.CurrentSceneEquals(UnitySceneManager.GameSceneName))
             {
                 LogEvent(ActivityEvent.RESTART_GAME_MODE_OPENED, levelData);
             }
@@ -369,11 +369,11 @@ namespace PluginAgents
                     break;
                 }
 
-                string[] array = LevelDataManager.Instance.GetLevelList(gameModesArray[i]);
+                string[] levelList = LevelDataManager.Instance.GetLevelList(gameModesArray[i]);
 
-                if (array != null)
+                if (levelList != null)
                 {
-                    levelsPassed += array.Length;
+                    levelsPassed += levelList.Length;
                 }
             }
 
@@ -381,10 +381,10 @@ namespace PluginAgents
             // "23". A name that is not numeric after removing "level" is reported as it stands.
             string levelString = GameSettings.Instance.levelSettings.LevelName.Replace("level", string.Empty);
 
-            int title;
-            if (int.TryParse(levelString, out title))
+            int levelNumber;
+            if (int.TryParse(levelString, out levelNumber))
             {
-                levelString = (levelsPassed + title).ToString();
+                levelString = (levelsPassed + levelNumber).ToString();
             }
             else
             {
@@ -459,7 +459,7 @@ namespace PluginAgents
             currentLevelData.levelIndex = GameManager.Instance.LevelIndex;
             // A level that already has stars starts out as finished, so its tries and rewinds are
             // never logged again and leaving it does not count as a skip.
-            currentLevelData.wasFinished = GameManager.Instance.CurrentScoreData.StarCount > 0 ? true : false;
+            currentLevelData.wasFinished = GameManager.Instance.CurrentScoreData.StarCount > 0;
         }
 
         /// Handles game resetting event
@@ -522,7 +522,7 @@ namespace PluginAgents
                 // Waypoint index over count; e.g. index 3 of 8 waypoints gives 0.375, which falls
                 // in the second quarter. The Count > 0 check above keeps this from dividing by
                 // zero.
-                float progress = (float)WaypointManager.Instance.ActiveWaypointIndex / (float)WaypointManager.Instance.Count;
+                float progress = (float)WaypointManager.Instance.ActiveWaypointIndex / WaypointManager.Instance.Count;
 
                 ActivityEvent activityEvent;
 
@@ -644,10 +644,9 @@ namespace PluginAgents
             LogEvent(activityEvent.ToString(), parameters);
         }
 
-        void LogEvent(string activityEvent, Dictionary<string, string> parameters)
+        void LogEvent(string activityEventName, Dictionary<string, string> parameters)
         {
-            // ToString on a string just returns the same value.
-            PluginManager.LogEvent(activityEvent.ToString(), parameters);
+            PluginManager.LogEvent(activityEventName, parameters);
         }
         #endregion
     }
