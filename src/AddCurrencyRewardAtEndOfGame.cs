@@ -15,7 +15,7 @@ public class AddCurrencyRewardAtEndOfGame : MonoBehaviour
 
 	private int rewardValue;
 
-	private object tmp;
+	private object levelReward;
 
 	private GameMode gameMode;
 
@@ -67,7 +67,7 @@ public class AddCurrencyRewardAtEndOfGame : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		if ((bool)GameManager.Instance)
+		if (GameManager.Instance)
 		{
 			GameManager.Instance.GameFinished -= HandleGameFinished;
 			GameManager.Instance.GameStarted -= HandleGameStarted;
@@ -90,8 +90,8 @@ public class AddCurrencyRewardAtEndOfGame : MonoBehaviour
 	{
 		GetLevelParams();
 		// The level pays coins only when the config has a "reward" parameter for this mode and
-		// level; tmp stays null otherwise, and HandleGameFinished then does nothing.
-		if (GameConfigDataManager.Instance.Config.TryGetCustomParameter(gameMode, levelName, "reward", out tmp))
+		// level; levelReward stays null otherwise, and HandleGameFinished then does nothing.
+		if (GameConfigDataManager.Instance.Config.TryGetCustomParameter(gameMode, levelName, "reward", out levelReward))
 		{
 			if (notEarnedGoldYetObject != null)
 			{
@@ -105,14 +105,14 @@ public class AddCurrencyRewardAtEndOfGame : MonoBehaviour
 				startStarCount = 3;
 				return;
 			}
-			var list = LevelScoreDataManager.Instance.LoadModeScores(gameMode, gameDifficulty, vehicleType);
+			var scores = LevelScoreDataManager.Instance.LoadModeScores(gameMode, gameDifficulty, vehicleType);
 			// Scores are matched to levels by index, so the score list must keep the same order as
 			// the level list.
 			for (int i = 0; i < levelList.Length; i++)
 			{
 				if (levelList[i] == levelName)
 				{
-					startStarCount = list[i].StarCount;
+					startStarCount = scores[i].StarCount;
 					break;
 				}
 			}
@@ -121,12 +121,12 @@ public class AddCurrencyRewardAtEndOfGame : MonoBehaviour
 
 	private void HandleGameFinished()
 	{
-		if (tmp != null)
+		if (levelReward != null)
 		{
-			int num = CalculateRewardValue();
-			if (num > 0)
+			int reward = CalculateRewardValue();
+			if (reward > 0)
 			{
-				StoreManager.Instance.SetCurrencyCount(StoreManager.Instance.CurrencyCount + num);
+				StoreManager.Instance.SetCurrencyCount(StoreManager.Instance.CurrencyCount + reward);
 			}
 			// The "not earned gold yet" object shows only when the level is still short of three
 			// stars both before and after this play.
@@ -136,16 +136,16 @@ public class AddCurrencyRewardAtEndOfGame : MonoBehaviour
 			}
 			if (doubleRewardButton != null)
 			{
-				doubleRewardButton.SetActive(num > 0 && VideoAdRequest.IsVideoAdAvailable(VideoAdRequest.VideoAdVariant.CURRENCY_REWARD_DOUBLE));
+				doubleRewardButton.SetActive(reward > 0 && VideoAdRequest.IsVideoAdAvailable(VideoAdRequest.VideoAdVariant.CURRENCY_REWARD_DOUBLE));
 			}
 			// alreadyMax is true only when the level already had three stars before this play.
 			if (startStarCount < 3)
 			{
-				OnCurrencyRewardCalculated(num, false);
+				OnCurrencyRewardCalculated(reward, false);
 			}
 			else
 			{
-				OnCurrencyRewardCalculated(num, true);
+				OnCurrencyRewardCalculated(reward, true);
 			}
 		}
 	}
@@ -154,17 +154,17 @@ public class AddCurrencyRewardAtEndOfGame : MonoBehaviour
 	/// The base reward was already paid in HandleGameFinished, so one more payment of the same
 	/// amount doubles it; listeners get the doubled total.
 	/// </summary>
-	private void HandleVideoWatched(Button obj)
+	private void HandleVideoWatched(Button button)
 	{
 		if (doubleRewardButton != null)
 		{
 			doubleRewardButton.SetActive(false);
 		}
-		int num = CalculateRewardValue();
-		if (num > 0)
+		int reward = CalculateRewardValue();
+		if (reward > 0)
 		{
-			StoreManager.Instance.SetCurrencyCount(StoreManager.Instance.CurrencyCount + num);
-			OnCurrencyRewardCalculated(2 * num, false);
+			StoreManager.Instance.SetCurrencyCount(StoreManager.Instance.CurrencyCount + reward);
+			OnCurrencyRewardCalculated(2 * reward, false);
 		}
 	}
 
@@ -180,12 +180,12 @@ public class AddCurrencyRewardAtEndOfGame : MonoBehaviour
 		// three.
 		if (GameManager.Instance.GameResult == GameResult.Passed && endStarCount - startStarCount > 0 && startStarCount < 3)
 		{
-			int num = (int)((int)tmp * ((float)(endStarCount - startStarCount) * 0.25f));
+			int reward = (int)((int)levelReward * ((endStarCount - startStarCount) * 0.25f));
 			if (endStarCount == 3)
 			{
-				num += (int)((int)tmp * 0.25f);
+				reward += (int)((int)levelReward * 0.25f);
 			}
-			return num;
+			return reward;
 		}
 		return 0;
 	}
