@@ -74,20 +74,20 @@ public class ActionCameraController : MonoBehaviour
 		}
 		if (CrashHandling.Instance)
 		{
-			CrashHandling.Instance.ShouldGameEnd += new Action<CrashHandling.CrashHandlingResult>(this.HandleShouldGameEnd);
+			CrashHandling.Instance.ShouldGameEnd += this.HandleShouldGameEnd;
 		}
 		// Subscribes only when recording is on. Removing a handler that was never added does
 		// nothing, so OnDestroy needs no matching check.
 		if (GameStateRecorder.Instance != null && GameStateRecorder.Instance.RecordingEnabled)
 		{
-			GameStateRecorder.Instance.StateChanged += new Action<GameStateRecorder.RecorderState>(this.HandleStateChanged);
+			GameStateRecorder.Instance.StateChanged += this.HandleStateChanged;
 		}
 	}
 
-	private void HandleStateChanged(GameStateRecorder.RecorderState obj)
+	private void HandleStateChanged(GameStateRecorder.RecorderState state)
 	{
 		// A rewind hands back the view and restores normal time.
-		if (obj == GameStateRecorder.RecorderState.Rewinding && this.cam.enabled)
+		if (state == GameStateRecorder.RecorderState.Rewinding && this.cam.enabled)
 		{
 			this.DisactivateActionCam(false);
 		}
@@ -177,11 +177,11 @@ public class ActionCameraController : MonoBehaviour
 		}
 		if (CrashHandling.Instance)
 		{
-			CrashHandling.Instance.ShouldGameEnd -= new Action<CrashHandling.CrashHandlingResult>(this.HandleShouldGameEnd);
+			CrashHandling.Instance.ShouldGameEnd -= this.HandleShouldGameEnd;
 		}
 		if (GameStateRecorder.Instance != null)
 		{
-			GameStateRecorder.Instance.StateChanged -= new Action<GameStateRecorder.RecorderState>(this.HandleStateChanged);
+			GameStateRecorder.Instance.StateChanged -= this.HandleStateChanged;
 		}
 	}
 }

@@ -57,8 +57,8 @@ public class ActionCameraTriggerController : LevelElement
 					if (this.camerasAmount > 0)
 					{
 						// Integer Range excludes the maximum, so 3 cameras give index 0, 1 or 2.
-						int num = UnityEngine.Random.Range(0, this.camerasAmount);
-						ActionCameraController.Instance.cam.gameObject.transform.position = this.camPositions[num];
+						int cameraIndex = UnityEngine.Random.Range(0, this.camerasAmount);
+						ActionCameraController.Instance.cam.gameObject.transform.position = this.camPositions[cameraIndex];
 					}
 					ActionCameraController.Instance.ActivateActionCam();
 				}
@@ -198,14 +198,14 @@ public class ActionCameraTriggerController : LevelElement
 		}
 		for (int j = 0; j < this.camerasAmount; j++)
 		{
-			GameObject gameObject = new GameObject();
-			gameObject.transform.position = this.camPositions[j];
-			this.spawnedCameraPositionObjects.Add(gameObject);
-			gameObject.AddComponent<DrawBounds>();
-			gameObject.GetComponent<DrawBounds>().bounds.size = Vector3.one;
-			gameObject.GetComponent<DrawBounds>().gizmoColorBase = Color.yellow;
-			gameObject.transform.parent = base.transform;
-			gameObject.name = "Camera Position";
+			GameObject marker = new GameObject();
+			marker.transform.position = this.camPositions[j];
+			this.spawnedCameraPositionObjects.Add(marker);
+			marker.AddComponent<DrawBounds>();
+			marker.GetComponent<DrawBounds>().bounds.size = Vector3.one;
+			marker.GetComponent<DrawBounds>().gizmoColorBase = Color.yellow;
+			marker.transform.parent = base.transform;
+			marker.name = "Camera Position";
 		}
 	}
 }
