@@ -41,8 +41,8 @@ public class About : MonoBehaviour {
         }
         Singleton<UnityCallSDK>.Instance.SendAnAd(ADsID.MenuXF);
         // The button shows only when the first element equals "1"; an empty result hides it.
-        var str = UnityCallSDK.U3dCallSDKReturnString("100");
-        if (str.Length > 0 && str[0] == "1")
+        var iphonFlags = UnityCallSDK.U3dCallSDKReturnString("100");
+        if (iphonFlags.Length > 0 && iphonFlags[0] == "1")
         {
             iphon.SetActive(true);
             Debug.LogError(" hahahah  " + iphon.activeSelf);
@@ -52,8 +52,8 @@ public class About : MonoBehaviour {
             iphon.SetActive(false);
             Debug.LogError(" hahahah  " + iphon.activeSelf);
         }
-        var str1 = UnityCallSDK.U3dCallSDKReturnString("902");
-        if (str1.Length > 0 && str1[0] == "1")
+        var moreFlags = UnityCallSDK.U3dCallSDKReturnString("902");
+        if (moreFlags.Length > 0 && moreFlags[0] == "1")
         {
             more.SetActive(true);
         }
@@ -64,9 +64,9 @@ public class About : MonoBehaviour {
     }
 
     public void Load(string path, string companyName) {
-        var photoName = path + companyName;
-        StartCoroutine(GetPhotos(photoName, "yhxy"));
-        StartCoroutine(GetPhotos(photoName, "yszc"));
+        var companyPath = path + companyName;
+        StartCoroutine(GetAgreementText(companyPath, "yhxy"));
+        StartCoroutine(GetAgreementText(companyPath, "yszc"));
     }
 
     public void OpenBool()
@@ -102,17 +102,17 @@ public class About : MonoBehaviour {
         // Waits one frame so the text rect has resized to its new content. Each container then
         // takes that height plus 20, so a 300-high text gives 320.
         yield return new WaitForEndOfFrame();
-        RectTransform xyRect = ys.GetComponent<RectTransform>();
-        _ysRect.sizeDelta = new Vector2(_ysRect.sizeDelta.x, xyRect.sizeDelta.y + 20);
-        RectTransform zcRect = yh.GetComponent<RectTransform>();
-        _yhRect.sizeDelta = new Vector2(_yhRect.sizeDelta.x, zcRect.sizeDelta.y + 20);
+        RectTransform ysTextRect = ys.GetComponent<RectTransform>();
+        _ysRect.sizeDelta = new Vector2(_ysRect.sizeDelta.x, ysTextRect.sizeDelta.y + 20);
+        RectTransform yhTextRect = yh.GetComponent<RectTransform>();
+        _yhRect.sizeDelta = new Vector2(_yhRect.sizeDelta.x, yhTextRect.sizeDelta.y + 20);
     }
 
     /// <summary>
     /// Fetches path/fileName.txt and puts the body into the matching label. Any other name is
     /// ignored but still triggers a resize.
     /// </summary>
-    public IEnumerator GetPhotos(string path, string fileName) {
+    public IEnumerator GetAgreementText(string path, string fileName) {
         string info = path + "/" + fileName + ".txt";
         print("info==" + info);
         WWW w = new WWW(info);
