@@ -6,7 +6,7 @@ public static class AdManagerData
 	/// Buying any real item in this list counts as an ad-blocking purchase in
 	/// IsAdBlockingInappPurchased.
 	/// </summary>
-	public static IAPItemID[] adLockingIAP = new IAPItemID[7]
+	public static IAPItemID[] adLockingIAP = new IAPItemID[]
 	{
 		IAPItemID.iap_deluxe,
 		IAPItemID.iap_level_Kids,
@@ -21,7 +21,7 @@ public static class AdManagerData
 	/// Names must match MenuWindow object names exactly; the banner is hidden while one of these
 	/// menus is open.
 	/// </summary>
-	public static string[] bannerBlockingMenus = new string[2]
+	public static string[] bannerBlockingMenus = new string[]
 	{
 		"Shop",
 		"GameMode"

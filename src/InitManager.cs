@@ -20,7 +20,7 @@ public class InitManager : MonoBehaviour
         StartAndroidInit();
     }
 
-    void Test()
+    void ShowLoading()
     {
         _loading.SetActive(true);
     }
@@ -56,7 +56,7 @@ public class InitManager : MonoBehaviour
             else
             {
                 Invoke("StartGame", 6);
-                Invoke("Test", 6);
+                Invoke("ShowLoading", 6);
             }
         }
         else

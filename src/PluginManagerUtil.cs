@@ -25,7 +25,7 @@ public static class PluginManagerUtil
 
         if (!string.IsNullOrEmpty(remoteParameter))
         {
-            // For example, " 1;x; 3 " gives {1, 3]: empty or non-numeric entries are dropped. The
+            // For example, " 1;x; 3 " gives {1, 3}: empty or non-numeric entries are dropped. The
             // result is an empty array if nothing parses, and null only when the parameter is
             // missing or empty.
             string[] arr = remoteParameter.Trim().Split(';');
@@ -111,12 +111,12 @@ public static class PluginManagerUtil
     {
         string remoteParameter = GetRemoteParameter(remoteParameterName);
 
-        float intValue;
+        float floatValue;
         // Remote values use a point as the decimal separator, whatever the device's culture; a
         // non-numeric value returns defaultValue.
-        if (!string.IsNullOrEmpty(remoteParameter) && float.TryParse(remoteParameter, NumberStyles.Float, CultureInfo.InvariantCulture, out intValue))
+        if (!string.IsNullOrEmpty(remoteParameter) && float.TryParse(remoteParameter, NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue))
         {
-            return intValue;
+            return floatValue;
         }
 
         return defaultValue;
